@@ -562,7 +562,7 @@ namespace mPKOKPtoNewWOSN
         public bool GetStationID()
         {
             DataSet dataSet1 = new DataSet();
-            dataSet1.ReadXml(Application.StartupPath + @"\MKTClient.cfg");
+            dataSet1.ReadXml(System.IO.Path.Combine(Application.StartupPath, "MKTClient.cfg"));
             if (dataSet1.Tables.IndexOf("Packing_Station") >= 0)
                 if (dataSet1.Tables["Packing_Station"].Columns.IndexOf("StationID") >= 0)
                     stationid = dataSet1.Tables["Packing_Station"].Rows[0]["StationID"].ToString();
@@ -1186,7 +1186,7 @@ namespace mPKOKPtoNewWOSN
             }
             else
             {
-                System.IO.FileInfo fi = new System.IO.FileInfo(Application.StartupPath + "\\Label\\" + LabelType + ".sql");
+                System.IO.FileInfo fi = new System.IO.FileInfo(System.IO.Path.Combine(Application.StartupPath, "Label", LabelType + ".sql"));
                 if (!fi.Exists)
                 {
                     MessageBox.Show(DisplayData.Language.Transmit("Label Sample File not Exists !!", DisplayData.ModuleID) + " \\Label\\" + LabelType + ".sql");

@@ -1,8 +1,8 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using MKT.APClient;
-using MKT.BaseObject;
+using SELRANEX.APClient;
+using SELRANEX.BaseObject;
 
 namespace mPKOKPtoNewWOSN
 {
@@ -94,7 +94,7 @@ namespace mPKOKPtoNewWOSN
                                 if (UserDefineCode[j].Substring(0, 1) == this.labCodingString.Text.Substring(i, 1))
                                 {
                                     string CodeSubString = UserDefineCode[j];
-                                    CodeSubString = CodeSubString.Substring(CodeSubString.IndexOf(':'), CodeSubString.Length - CodeSubString.IndexOf(':') - 1).Trim();
+                                    CodeSubString = CodeSubString.Substring(CodeSubString.IndexOf(':') + 1, CodeSubString.Length - CodeSubString.IndexOf(':') - 1).Trim();
                                     int k = CodeSubString.IndexOf(sn.Substring(i, 1));
                                     if (k < 0) { MessageBox.Show(DisplayData.Language.Transmit("Get Start NO. Error !!", DisplayData.ModuleID)); break; }
                                     IsFind = true;
@@ -138,7 +138,7 @@ namespace mPKOKPtoNewWOSN
             Datagram datagram = new Datagram();
             datagram.ClearAllCollection();
             p = new ParameterCollection();
-            p.CommandType = TCmdType.SQLTextCommand;
+            p.CommandType = TCmdType.CMDText;
             p.CommandText = Commmand;
             p.Add("WO", TDirection.Input, WO);
             datagram.CreateCommand(p);
@@ -252,7 +252,7 @@ namespace mPKOKPtoNewWOSN
                             if (UserDefineCode[idx].Substring(0, 1) == this.labCodingString.Text.Substring(i, 1))
                             {
                                 string CodeSubString = UserDefineCode[idx];
-                                CodeSubString = CodeSubString.Substring(CodeSubString.IndexOf(':'), CodeSubString.Length - CodeSubString.IndexOf(':') - 1).Trim();
+                                CodeSubString = CodeSubString.Substring(CodeSubString.IndexOf(':') + 1, CodeSubString.Length - CodeSubString.IndexOf(':') - 1).Trim();
                                 string sSeq = "0";
                                 sSeq = CodeSubString.Substring(0, 1);
                                 this.txtStart.Text = this.txtStart.Text.Substring(0, i) + sSeq + this.txtStart.Text.Substring(i + 1, this.txtStart.Text.Length - 1 - i);
@@ -279,7 +279,7 @@ namespace mPKOKPtoNewWOSN
             datagram = new Datagram();
             datagram.ClearAllCollection();
             p = new ParameterCollection();
-            p.CommandType = TCmdType.SQLTextCommand;
+            p.CommandType = TCmdType.CMDText;
             p.CommandText = Commmand;
             p.Add("NO", TDirection.Input, this.txtStart.Text.Substring(0, istartsnidx) + "%");
             datagram.CreateCommand(p);
@@ -315,7 +315,7 @@ namespace mPKOKPtoNewWOSN
 
         public string[] GetUserDefine()
         {
-            return null;
+            return UserDefineCode;
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using MKT;
+using SELRANEX;
 using System.Data;
 using System.Windows.Forms;
 
@@ -7,7 +7,7 @@ namespace mPKOKPtoNewWOSN
 {
     public class DisplayData
     {
-        public static MKTLanguage Language;
+        public static SELRANEXLanguage Language;
         public static string FunctionID;
         public static DataRow Row;
         public static int ModuleID = -1;
