@@ -4,6 +4,7 @@
 set -e
 export PGOPTIONS="-c client_min_messages=warning"
 cd "$(dirname "$0")"
+pg_lsclusters -h | grep -q . || pg_createcluster "$(ls /usr/lib/postgresql | sort -n | tail -1)" main
 service postgresql start
 su postgres -c "psql -q -v ON_ERROR_STOP=1" <<'SQL'
 select 'create role mes login password ''mes''' where not exists (select 1 from pg_roles where rolname = 'mes')
