@@ -64,7 +64,7 @@ namespace SELRANEX.APClient
         }
 
         // Oracle's nvl, sysdate, rownum = 1, (+) outer joins and unnamed derived tables, in PostgreSQL's words.
-        public static string ToPostgreSql(string sql)
+        private static string ToPostgreSql(string sql)
         {
             sql = Regex.Replace(sql, @"\bnvl\s*\(", "coalesce(", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bsysdate\b", "localtimestamp(0)", RegexOptions.IgnoreCase);
