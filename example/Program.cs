@@ -21,9 +21,11 @@ namespace Example
             return user;
         }
 
+        public static readonly string ConnectionString = Environment.GetEnvironmentVariable("MES_DB") ?? "Host=localhost;Username=mes;Password=mes;Database=mes";
+
         public static object NewSocket()
         {
-            return new SocketClient(Environment.GetEnvironmentVariable("MES_DB") ?? "Host=localhost;Username=mes;Password=mes;Database=mes");
+            return new SocketClient(ConnectionString);
         }
 
         [STAThread]

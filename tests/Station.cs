@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,16 +15,15 @@ namespace Tests
     // message boxes that it shows are closed and counted.
     public class Station : IDisposable
     {
-        public static readonly string ConnectionString = Environment.GetEnvironmentVariable("MES_DB") ?? "Host=localhost;Username=mes;Password=mes;Database=mes";
         public readonly SELRANEXLanguage Language = new SELRANEXLanguage();
         public Form Parent;
         public mPKOKPtoNewWOSN.fMain Window;
         public int Dialogs;
         private readonly Timer closer = new Timer { Interval = 50 };
 
-        // The module's files in the program's folder, where that is not the test's own folder.
-        private static readonly string[] Files = new[] { "MKTClient.cfg", Path.Combine("Label", "InnerBox.sql") }
-            .Select(f => Path.GetFullPath(Application.StartupPath) == Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd('/') ? null : Path.Combine(Application.StartupPath, f)).ToArray();
+        // The module's files that go to the program's folder, where that is not the test's own folder.
+        private static readonly string[] Files = Path.GetFullPath(Application.StartupPath) == Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd('/')
+            ? new string[0] : new[] { "MKTClient.cfg", Path.Combine("Label", "InnerBox.sql") };
 
         public Station()
         {
@@ -35,10 +32,10 @@ namespace Tests
                 root = Path.GetDirectoryName(root);
             Exec(File.ReadAllText(Path.Combine(root, "db", "data.sql")));
             // The module reads its files from the program's folder, which is the test host's.
-            foreach (string file in Files.Where(f => f != null))
+            foreach (string file in Files)
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(file));
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file.Substring(Application.StartupPath.Length + 1)), file, true);
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Application.StartupPath, file)));
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(Application.StartupPath, file), true);
             }
             closer.Tick += (s, e) =>
             {
@@ -53,7 +50,7 @@ namespace Tests
 
         public static void Exec(string sql)
         {
-            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var connection = new NpgsqlConnection(Example.Program.ConnectionString))
             {
                 connection.Open();
                 new NpgsqlCommand(sql, connection).ExecuteNonQuery();
@@ -62,14 +59,14 @@ namespace Tests
 
         public static string Scalar(string sql)
         {
-            using (var connection = new NpgsqlConnection(ConnectionString))
+            using (var connection = new NpgsqlConnection(Example.Program.ConnectionString))
             {
                 connection.Open();
                 return Convert.ToString(new NpgsqlCommand(sql, connection).ExecuteScalar());
             }
         }
 
-        public mPKOKPtoNewWOSN.fMain Open()
+        public void Open()
         {
             Parent = new Form { IsMdiContainer = true };
             object socket = Example.Program.NewSocket();
@@ -78,7 +75,6 @@ namespace Tests
             Parent.Show();
             Window = (mPKOKPtoNewWOSN.fMain)Parent.MdiChildren[0];
             Pump();
-            return Window;
         }
 
         public static void Pump()
@@ -115,8 +111,8 @@ namespace Tests
             closer.Dispose();
             Parent?.Dispose();
             Pump();
-            foreach (string file in Files.Where(f => f != null))
-                File.Delete(file);
+            foreach (string file in Files)
+                File.Delete(Path.Combine(Application.StartupPath, file));
         }
     }
 }
