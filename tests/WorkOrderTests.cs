@@ -89,6 +89,30 @@ namespace Tests
             }
         }
 
+        [Theory]
+        [InlineData("mes.rt_workorder", "model_name")]
+        [InlineData("mes.rt_serialnumber", "innerboxno")]
+        public void CodingRuleQueryFailingOnTheServerGetsNoBox(string table, string column)
+        {
+            using (var station = new Station())
+            {
+                Station.Exec("alter table " + table + " rename column " + column + " to gone");
+                try
+                {
+                    station.Open();
+                    station.Enter("txtWO", "WO-0001");
+                }
+                finally
+                {
+                    Station.Exec("alter table " + table + " rename column gone to " + column);
+                }
+                Assert.StartsWith("Inner Box NO. Coding Rule Error !!", station.Text("labMsg"));
+                Assert.Equal(2, station.Dialogs);
+                Assert.Equal("", station.Text("txtInnerbox"));
+                Assert.Equal("0", Station.Scalar("select count(*) from mes.rt_workorder_innerbox"));
+            }
+        }
+
         [Fact]
         public void NoneIsNoWayToGetABox()
         {

@@ -722,8 +722,7 @@ namespace mPKOKPtoNewWOSN
                         coding1.SetUserDefine(UserDefine);
                     }
 
-                    coding1.GetStartNO(ref Socket, txtWO.Text);
-                    return true;
+                    return coding1.GetStartNO(ref Socket, txtWO.Text);
                 }
                 else
                     return false;

@@ -144,7 +144,10 @@ namespace mPKOKPtoNewWOSN
             datagram.CreateCommand(p);
             datagram = Socket.SendDatagram(datagram);
             if (datagram.Tag == TResult.Fail)
+            {
                 MessageBox.Show(DisplayData.Language.Transmit(datagram.Exception[0].Message, DisplayData.ModuleID));
+                return false;
+            }
             else
             {
                 if ((datagram[0].Value as DataTable).Rows.Count > 0)
@@ -285,7 +288,10 @@ namespace mPKOKPtoNewWOSN
             datagram.CreateCommand(p);
             datagram = Socket.SendDatagram(datagram);
             if (datagram.Tag == TResult.Fail)
+            {
                 MessageBox.Show(DisplayData.Language.Transmit(datagram.Exception[0].Message, DisplayData.ModuleID));
+                return false;
+            }
             else
             {
                 if ((datagram[0].Value as DataTable).Rows.Count > 0)
