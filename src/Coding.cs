@@ -132,14 +132,14 @@ namespace mPKOKPtoNewWOSN
         {
             this.txtStart.Text = this.labDefaultString.Text;
             Socket = socket;
-            string Commmand = "Select b.part_number, a.model_name, c.short_name, to_char(sysdate,'YYYYMMDDWW') ymd " +
+            string Command = "Select b.part_number, a.model_name, c.short_name, to_char(sysdate,'YYYYMMDDWW') ymd " +
                                "  from mes.rt_workorder a, entiredba.bs_partnumber b, entiredba.bs_customer c " +
                                "where a.workorder = :WO  and a.partid = b.partid  and a.customerid = c.customerid(+) ";
             Datagram datagram = new Datagram();
             datagram.ClearAllCollection();
             p = new ParameterCollection();
             p.CommandType = TCmdType.CMDText;
-            p.CommandText = Commmand;
+            p.CommandText = Command;
             p.Add("WO", TDirection.Input, WO);
             datagram.CreateCommand(p);
             datagram = Socket.SendDatagram(datagram);
@@ -275,7 +275,7 @@ namespace mPKOKPtoNewWOSN
 
             this.labStartNo.Tag = this.txtStart.Text;
 
-            Commmand = "select max(innerboxno) innerboxno " +
+            Command = "select max(innerboxno) innerboxno " +
                                       " from ( select max(innerboxno) innerboxno from mes.rt_workorder_innerbox where innerboxno like :NO " +
                                       "        union all select max(innerboxno) innerboxno from mes.rt_serialnumber where innerboxno like :NO" + 
                                       "      ) ";
@@ -283,7 +283,7 @@ namespace mPKOKPtoNewWOSN
             datagram.ClearAllCollection();
             p = new ParameterCollection();
             p.CommandType = TCmdType.CMDText;
-            p.CommandText = Commmand;
+            p.CommandText = Command;
             p.Add("NO", TDirection.Input, this.txtStart.Text.Substring(0, istartsnidx) + "%");
             datagram.CreateCommand(p);
             datagram = Socket.SendDatagram(datagram);

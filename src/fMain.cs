@@ -284,7 +284,7 @@ namespace mPKOKPtoNewWOSN
             this.txtInnerbox.Name = "txtInnerbox";
             this.txtInnerbox.Size = new System.Drawing.Size(366, 29);
             this.txtInnerbox.TabIndex = 260;
-            this.txtInnerbox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtCarton_KeyDown);
+            this.txtInnerbox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtInnerbox_KeyDown);
             // 
             // txtSN
             // 
@@ -1195,9 +1195,9 @@ namespace mPKOKPtoNewWOSN
                 {
                     Datagram gram = new Datagram();
                     gram.ClearAllCollection();
-                    System.IO.StreamReader debugReader = fi.OpenText();
-                    string line = debugReader.ReadToEnd();
-                    debugReader.Close();
+                    System.IO.StreamReader reader = fi.OpenText();
+                    string line = reader.ReadToEnd();
+                    reader.Close();
                     string sqlstr;
                     while (line.Length > 0)
                     {
@@ -1323,7 +1323,7 @@ namespace mPKOKPtoNewWOSN
                 GetWOData();
         }
 
-        private void txtCarton_KeyDown(object sender, KeyEventArgs e)
+        private void txtInnerbox_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == System.Windows.Forms.Keys.Enter)
                 CheckInnerBoxNo();

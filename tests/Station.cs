@@ -100,8 +100,7 @@ namespace Tests
         public void Enter(string field, string text)
         {
             Get<TextBox>(field).Text = text;
-            string handler = field == "txtInnerbox" ? "txtCarton_KeyDown" : field + "_KeyDown";
-            typeof(mPKOKPtoNewWOSN.fMain).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+            typeof(mPKOKPtoNewWOSN.fMain).GetMethod(field + "_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(Window, new object[] { Get<TextBox>(field), new KeyEventArgs(Keys.Enter) });
             Pump();
         }
