@@ -256,8 +256,7 @@ namespace mPKOKPtoNewWOSN
                             {
                                 string CodeSubString = UserDefineCode[idx];
                                 CodeSubString = CodeSubString.Substring(CodeSubString.IndexOf(':') + 1, CodeSubString.Length - CodeSubString.IndexOf(':') - 1).Trim();
-                                string sSeq = "0";
-                                sSeq = CodeSubString.Substring(0, 1);
+                                string sSeq = CodeSubString.Substring(0, 1);
                                 this.txtStart.Text = this.txtStart.Text.Substring(0, i) + sSeq + this.txtStart.Text.Substring(i + 1, this.txtStart.Text.Length - 1 - i);
                                 istartsnidx = i;
                                 IsFind = true;

@@ -932,7 +932,7 @@ namespace mPKOKPtoNewWOSN
                                             p.CommandType = TCmdType.StoreProcedure;
                                             p.CommandText = "MES.SPMES_EXPANDINNERBOX";
                                             p.Add("ISWORKORDER", TDirection.Input, txtWO.Text);
-                                            p.Add("ISSN", TDirection.Input, txtInnerbox.Lines[0].ToString());
+                                            p.Add("ISSN", TDirection.Input, txtInnerbox.Lines[0]);
                                             p.Add("ISUSERNO", TDirection.Input, Userdata.UserID);
                                             p.Add("OSRESULT", TDirection.Output);
                                             gram.CreateCommand(p);
@@ -1242,14 +1242,14 @@ namespace mPKOKPtoNewWOSN
                             if ((gram[j].Value as DataTable).Rows.Count == 1)
                                 for (int i = 0; i < (gram[j].Value as DataTable).Columns.Count; i++)
                                 {
-                                    str[k] = (gram[j].Value as DataTable).Columns[i].Caption.ToString() + ";" + (gram[j].Value as DataTable).Rows[0][i].ToString();
+                                    str[k] = (gram[j].Value as DataTable).Columns[i].Caption + ";" + (gram[j].Value as DataTable).Rows[0][i].ToString();
                                     k++;
                                 }
                             else if ((gram[j].Value as DataTable).Rows.Count > 1)
                                 for (int l = 0; l < (gram[j].Value as DataTable).Rows.Count; l++)
                                     for (int i = 0; i < (gram[j].Value as DataTable).Columns.Count; i++)
                                     {
-                                        str[k] = (gram[j].Value as DataTable).Columns[i].Caption.ToString() + "_" + l.ToString() + ";" + (gram[j].Value as DataTable).Rows[l][i].ToString();
+                                        str[k] = (gram[j].Value as DataTable).Columns[i].Caption + "_" + l.ToString() + ";" + (gram[j].Value as DataTable).Rows[l][i].ToString();
                                         k++;
                                     }
                         LabCenter.PrintData(str);
@@ -1340,7 +1340,7 @@ namespace mPKOKPtoNewWOSN
 
         private void labMsg_TextChanged(object sender, EventArgs e)
         {
-            if (labMsg.Text.ToString().Substring(0, 2) != "OK")
+            if (labMsg.Text.Substring(0, 2) != "OK")
                 labMsg.ForeColor = Color.Red;
             else
                 labMsg.ForeColor = Color.Blue;
